@@ -412,9 +412,10 @@ namespace GaltaLia
             foreach (UserData_V1.BuildingData data in userData.buildingData)
             {
                 // The lookup returns null when the saved file name and level match no loaded
-                // level, for example after a data file has been renamed. The assignments below
-                // assume that a match is always found.
+                // level, for example after a data file has been renamed; such rows are skipped.
                 BuildingLevel level = findLevelUsingFileName(data.FileName, data.Level);
+                if (level == null)
+                    continue;
                 level.Hidden = data.Hidden;
                 level.Completed = data.Completed;
                 level.Selected = data.Selected;

@@ -101,8 +101,8 @@ public abstract class DatabaseEntry
         if (m_Requirements_PredecessorEntry != null)
             m_Requirements_PredecessorEntry.buildPlan(tree, depth + 1);
 
-        // Requires setupRequirements to have run first, otherwise the list is null and this
-        // throws.
+        // Requires setupRequirements to have run since the entry was last uncompleted
+        // (FormTemplate.revalidateReady runs it after every Completed change).
         foreach (DatabaseEntry entry in m_RequirementList!)
             entry.buildPlan(tree, depth + 1);
 
@@ -114,8 +114,8 @@ public abstract class DatabaseEntry
     // second pass: build up the required entries
     public void setupRequirements(DatabaseEntry? predecessorEntry)
     {
-        // A completed entry never builds its requirement list, so buildPlan never reaches the null
-        // list because it returns early on Completed.
+        // A completed entry builds no requirement list; buildPlan returns early on Completed, and
+        // the list is built when a later call finds the entry uncompleted.
         if (Completed)
         {
             m_bReady = true;

@@ -84,6 +84,9 @@ namespace GaltaLia
         protected DataGridView m_DGV_DescriptionCost;
         protected TextBox m_TextBox_Description;
 
+        protected CheckBox m_CheckBox_ShowHidden;
+        protected CheckBox m_CheckBox_ReadyOnly;    // May be absent in a descendant
+
         // Column indexes of the checkbox columns (set in adjustColumnOrder)
         protected int m_Column_Selected;
         protected int m_Column_Hide;
@@ -168,6 +171,40 @@ namespace GaltaLia
             m_DGV_MainView.SelectionChanged += dataGridView_MainView_SelectionChanged;
 
             m_SummaryCostSelection.SelectedIndexChanged += comboBox_SummaryCostSelection_SelectedIndexChanged;
+
+            m_CheckBox_ShowHidden.CheckedChanged += checkBox_Refresh_CheckedChanged;
+            if (m_CheckBox_ReadyOnly != null)
+            {
+                m_CheckBox_ReadyOnly.CheckedChanged += checkBox_Refresh_CheckedChanged;
+            }
+        }
+
+        // Binds the descendant's rows (a list of its own row class, in database order) to the main view
+        // To call in the Form Load, after formLoad()
+        protected void bindMainView(System.Collections.IList viewData)
+        {
+            m_DatabaseViewData = viewData.Cast<MainViewDataTemplate>().ToList();
+            m_DGV_MainView.DataSource = viewData;
+
+            adjustColumnOrder(m_DGV_MainView);
+
+            // Mono makes the columns generated from a plain list read-only
+            m_DGV_MainView.Columns[m_Column_Selected].ReadOnly = false;
+            m_DGV_MainView.Columns[m_Column_Completed].ReadOnly = false;
+            m_DGV_MainView.Columns[m_Column_Hide].ReadOnly = false;
+
+            refreshMainView(isShowReadyOnly(), true);
+        }
+
+        protected bool isShowReadyOnly()
+        {
+            return (m_CheckBox_ReadyOnly != null) && m_CheckBox_ReadyOnly.Checked;
+        }
+
+        // A view filter or a bonus changed: the rows shown and the costs follow
+        protected void checkBox_Refresh_CheckedChanged(Object sender, EventArgs e)
+        {
+            refreshMainView(isShowReadyOnly(), false);
         }
 
         // Adjust the column order of the data grid view so that the Selected is displayed first, Completed and Hide last
@@ -327,7 +364,10 @@ namespace GaltaLia
 
         protected virtual void updateCalculations()
         {
-            // Empty, gets overridden if needed by the derived class
+            // Descendants refresh their bonuses first, then call this
+            refreshSummaryViews();
+
+            updateSelectionDescription(getSelectedEntry());
         }
 
         // Assumes prerequisites have been entirely verified
@@ -464,19 +504,27 @@ namespace GaltaLia
                     break;
                 }
 
-                // Fix this level as complete
-                prevLevelEntry.Completed = true;
-
-                // Set the ready/complete checkbox
-                ((DataGridViewCheckBoxCell)m_DGV_MainView.Rows[row].Cells[columnSelected]).Value = true;
-
-                // And the previous level display visibility
-                bool bVisible = isDisplayEntry(prevLevelEntry);
-                setRowVisibleProperty(cm, row, bVisible);
-
-                // Fix color
-                setRowDisplayState(row);
+                completeRow(cm, row, columnSelected);
             }
+        }
+
+        // Marks a prior level's row complete
+        protected void completeRow(CurrencyManager cm, int row, int columnSelected)
+        {
+            DatabaseEntry prevLevelEntry = m_DatabaseViewData[row].getDatabaseEntry();
+
+            // Fix this level as complete
+            prevLevelEntry.Completed = true;
+
+            // Set the ready/complete checkbox
+            ((DataGridViewCheckBoxCell)m_DGV_MainView.Rows[row].Cells[columnSelected]).Value = true;
+
+            // And the previous level display visibility
+            bool bVisible = isDisplayEntry(prevLevelEntry);
+            setRowVisibleProperty(cm, row, bVisible);
+
+            // Fix color
+            setRowDisplayState(row);
         }
 
         // Virtual - checkbox on primary data grid that results in the completed state of the row, assumes selected cell is correct cell
@@ -609,9 +657,16 @@ namespace GaltaLia
         // This virtual routine gets called during the initial form loading, after that it should not methodically need a re-loading
         protected virtual void revalidateReady()
         {
+            // Entries completed at start have no requirement list until their Completed tick is removed
+            ResearchDatabase.m_ResearchDatabase.buildRequirements();
+            BuildingDatabase.m_BuildingDatabase.buildRequirements();
+
             ResearchDatabase.m_ResearchDatabase.validateReady();
 
             BuildingDatabase.m_BuildingDatabase.validateReady();
+
+            // Ready styling, the ready-only view and the costs follow the new state
+            refreshMainView(isShowReadyOnly(), false);
         }
 
         // Should be done within a Currency Manager Suspend/ResumeBinding
@@ -654,6 +709,19 @@ namespace GaltaLia
             // Assumes a valid current position; with an empty list Position is -1 and the index is
             // out of range.
             return m_DatabaseViewData[cm.Position].getDatabaseEntry();
+        }
+
+        // Shows the prerequisite plan of the selected entry in the description, one line per entry indented by its depth
+        protected void button_Plan_Click(Object sender, EventArgs e)
+        {
+            String text = "";
+
+            foreach (DatabaseTreeNode node in getSelectedEntry().buildPlan())
+            {
+                text += String.Format("{0}{1} Level {2}", new String(' ', (node.Depth - 1) * 4), node.Entry.getName(), node.Entry.getLevel()) + Environment.NewLine;
+            }
+
+            m_TextBox_Description.Text = text;
         }
 
         // A change in the selected row, or some other event that notes the currently selected / Edited entry was changed (such as ready / validate)

@@ -14,8 +14,8 @@ public class ResearchDatabase
 
     private CostDatabase m_CostDatabase;
 
-    private const string m_ResearchApplicationMetadataFileName = "appdata\\researchApplicationMetadata.csv";
-    private const string m_ResearchCategoryMetadataFileName = "appdata\\researchCategoryMetadata.csv";
+    private const string m_ResearchApplicationMetadataFileName = ".\\appdata\\researchApplicationMetadata.csv";
+    private const string m_ResearchCategoryMetadataFileName = ".\\appdata\\researchCategoryMetadata.csv";
     private const string m_ResearchDatabaseDirectory = ".\\data\\research\\";
 
     private json_research[] m_ResearchList;
@@ -367,8 +367,8 @@ public class ResearchDatabase
     }
 
     /// <summary>
-    /// Column order must match the header written in writeToCSV; the header lists a Group column
-    /// that these rows do not write.
+    /// Column order must match the header written in writeToCSV; entries have no group, so the
+    /// Group column is left empty.
     /// </summary>
     private string constructEntryLine(Entry entry)
     {
@@ -390,6 +390,8 @@ public class ResearchDatabase
         str += ",";
 
         str += entry.Completed.ToString();
+        str += ",";
+
         str += ",";
 
         str += entry.RequiredOpsLevel.ToString();

@@ -595,6 +595,7 @@ namespace GaltaLia
             {
                 Ship t = new Ship(ship, costDatabase);
                 m_Database.Add(t);
+                m_ComponentDatabase.AddRange(t.getTierComponentList());
             }
         }
 

@@ -102,6 +102,7 @@ namespace GaltaLia
             m_ShipFilterView.Sort(new EntryComparer());
 
             dataGridView_Ships.DataSource = m_ShipFilterView;
+            dataGridView_Ships.Columns["Hide"].ReadOnly = false;
             // The list is a new object each time, so its CurrencyManager is fetched again after
             // rebinding.
             m_ShipViewCurrencyManager = (CurrencyManager)dataGridView_Ships.BindingContext[m_ShipFilterView];

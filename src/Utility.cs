@@ -11,7 +11,7 @@ namespace GaltaLia
         public enum rssType { Parsteel, Tritanium, Dilithium }
         public enum shipClass { Survey, Explorer, Interceptor, Battleship }
         public enum materialType { Crystal, Gas, Ore }
-        public enum shipPart { Unoptimized, Interceptor, Explorer, Battleship, Survey, Uranium, Plutonium }
+        public enum shipPart { Unoptimized, Interceptor, Explorer, Battleship, Survey, Uranium, Plutonium, Invalid }
 
         /// <summary>
         /// Shortens a count for display. Below 10,000 it is shown whole with separators, so 9999
