@@ -157,14 +157,14 @@ namespace GaltaLia
             // 
             this.checkBox_ComponentEfficiencyEnhancer.Location = new System.Drawing.Point(122, 12);
             this.checkBox_ComponentEfficiencyEnhancer.Name = "checkBox_ComponentEfficiencyEnhancer";
-            this.checkBox_ComponentEfficiencyEnhancer.Size = new System.Drawing.Size(160, 24);
+            this.checkBox_ComponentEfficiencyEnhancer.Size = new System.Drawing.Size(220, 24);
             this.checkBox_ComponentEfficiencyEnhancer.TabIndex = 3;
             this.checkBox_ComponentEfficiencyEnhancer.Text = "Component efficiency enhancer";
             this.checkBox_ComponentEfficiencyEnhancer.CheckedChanged += new System.EventHandler(this.checkBox_Refresh_CheckedChanged);
             // 
             // button_FilterShips
             // 
-            this.button_FilterShips.Location = new System.Drawing.Point(342, 10);
+            this.button_FilterShips.Location = new System.Drawing.Point(362, 10);
             this.button_FilterShips.Name = "button_FilterShips";
             this.button_FilterShips.Size = new System.Drawing.Size(90, 26);
             this.button_FilterShips.TabIndex = 5;
