@@ -55,9 +55,13 @@ namespace GaltaLia.Tests
             {
                 click(form, row(form, "Raven", 3, "Weapon", 1), "Completed");
 
-                Assert.All(ShipDatabase.m_ShipDatabase.getComponentList(), component => Assert.Equal(
-                    component.getShip().getDescription().ship_name == "Raven" && component.TierNumber == 2 || component.getName() == "Weapon" && component.getInstanceNumber() == 1 && component.getShip().getDescription().ship_name == "Raven",
-                    component.Completed));
+                // Completed: the ticked Raven weapon and every Raven tier-2 component, nothing else
+                foreach (ShipDatabase.TierComponent component in ShipDatabase.m_ShipDatabase.getComponentList())
+                {
+                    bool bRaven = component.getShip().getDescription().ship_name == "Raven";
+                    bool bTicked = component.TierNumber == 3 && component.getName() == "Weapon" && component.getInstanceNumber() == 1;
+                    Assert.Equal(bRaven && (component.TierNumber == 2 || bTicked), component.Completed);
+                }
                 Assert.Equal(17 - 4, entryCount(form));
             }
         }
