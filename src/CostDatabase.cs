@@ -142,8 +142,8 @@ namespace GaltaLia
 
         public string constructCSVHeader()
         {
-            // The header opens with one space ahead of the first name, giving a leading column
-            // label before the cost columns.
+            // The header opens with one space ahead of the first name, the same as each name after
+            // the caller's own labels; it is no column of its own.
             string header = " ";
 
             foreach (ElementDescription element in m_DescriptionList)

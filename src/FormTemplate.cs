@@ -367,7 +367,11 @@ namespace GaltaLia
             // Descendants refresh their bonuses first, then call this
             refreshSummaryViews();
 
-            updateSelectionDescription(getSelectedEntry());
+            // With no rows nothing is selected
+            if (m_DatabaseViewData.Count > 0)
+            {
+                updateSelectionDescription(getSelectedEntry());
+            }
         }
 
         // Assumes prerequisites have been entirely verified
@@ -675,8 +679,8 @@ namespace GaltaLia
         // you will have to redefine this method to work correctly
         protected virtual void selectFirstVisibleRow()
         {
-            // If no row is visible the loop ends with row equal to the row count, and the position
-            // and row lookups that follow go out of range.
+            // Some row stays visible while the list holds entries, so the loop ends at the row
+            // count only for an empty list, which has nothing to select.
             int row = 0;
 
             foreach (DataGridViewRow dgvRow in m_DGV_MainView.Rows)
@@ -688,6 +692,11 @@ namespace GaltaLia
                 }
 
                 row++;
+            }
+
+            if (row == m_DGV_MainView.Rows.Count)
+            {
+                return;
             }
 
             // Select current first valid row
@@ -706,14 +715,20 @@ namespace GaltaLia
             // NOTE: We assume form is initialized properly (no valid check)
 
             CurrencyManager cm = (CurrencyManager)m_DGV_MainView.BindingContext[m_DGV_MainView.DataSource];
-            // Assumes a valid current position; with an empty list Position is -1 and the index is
-            // out of range.
+            // Assumes a valid current position; with an empty list Position is -1, so callers check
+            // for rows first.
             return m_DatabaseViewData[cm.Position].getDatabaseEntry();
         }
 
         // Shows the prerequisite plan of the selected entry in the description, one line per entry indented by its depth
         protected void button_Plan_Click(Object sender, EventArgs e)
         {
+            // With no rows nothing is selected
+            if (m_DatabaseViewData.Count == 0)
+            {
+                return;
+            }
+
             String text = "";
 
             foreach (DatabaseTreeNode node in getSelectedEntry().buildPlan())

@@ -608,6 +608,8 @@ public class ResearchDatabase
 
                     dataList.Add(data);
                 }
+
+                reader.Close();
             }
 
             return dataList;
@@ -635,6 +637,8 @@ public class ResearchDatabase
                     strA = reader.ReadLine();
                     m_CategoryList.Add(strA);
                 }
+
+                reader.Close();
             }
         }
         public static List<string> m_CategoryList;

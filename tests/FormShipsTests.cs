@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -64,6 +65,27 @@ namespace GaltaLia.Tests
                 }
                 Assert.Equal(17 - 4, entryCount(form));
             }
+        }
+
+        [Fact]
+        public void AnEmptyShipsFolderOpensAnEmptyWindow()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid().ToString());
+            foreach (string file in Directory.GetFiles("data", "*", SearchOption.AllDirectories).Concat(Directory.GetFiles("appdata", "*.csv"))
+                .Where(f => !f.StartsWith(Path.Combine("data", "ships"))))
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(folder, file)));
+                File.Copy(file, Path.Combine(folder, file));
+            }
+            Directory.CreateDirectory(Path.Combine(folder, "data", "ships"));
+            Directory.SetCurrentDirectory(folder);
+            load();
+
+            using (FormShips form = open<FormShips>())
+            {
+                Assert.Equal(0, entryCount(form));
+            }
+            Directory.Delete(folder, true);
         }
 
         [Fact]
