@@ -51,21 +51,21 @@ namespace GaltaLia
             {
                 m_ShipDescription = shipDesc;
                 m_Hidden = false;
-                int TierNum = 1;
+                int tierNum = 1;
                 foreach (json_ship.json_tiers tier in shipDesc.tiers)
                 {
                     foreach (json_ship.json_components c in tier.components)
                     {
-                        if (TierNum > 1)
+                        if (tierNum > 1)
                         {
                             for (int counter = 0; counter < c.quantity; counter++)
                             {
-                                TierComponent t = new TierComponent(this, c, TierNum, counter, costDatabase);
+                                TierComponent t = new TierComponent(this, c, tierNum, counter, costDatabase);
                                 m_ComponentList.Add(t);
                             }
                         }
                     }
-                    TierNum++;
+                    tierNum++;
                 }
             }
 
@@ -356,30 +356,30 @@ namespace GaltaLia
             /// </summary>
             protected override double optimization()
             {
-                double purePtOrDil = 0;
-                double pureDilium = 0;
-                double upgradesPtOrDil = 0;
-                double upgradesDilium = 0;
-                double shipStructureRss = 0;
-                double shipStructureFed = 0;
-                double shipStructureRome = 0;
+                double pureTritanium = 0;
+                double pureDilithium = 0;
+                double upgradesTritanium = 0;
+                double upgradesDilithium = 0;
+                double shipStructureKlingon = 0;
+                double shipStructureFederation = 0;
+                double shipStructureRomulan = 0;
 
                 if (m_rssType == utility.rssType.Tritanium)
                 {
-                    purePtOrDil = m_PureTritanium;
-                    upgradesPtOrDil = m_TritaniumUpgrades;
+                    pureTritanium = m_PureTritanium;
+                    upgradesTritanium = m_TritaniumUpgrades;
                 }
                 else
                 {
-                    pureDilium = m_PureDilithium;
-                    upgradesDilium = m_DilithiumUpgrades;
+                    pureDilithium = m_PureDilithium;
+                    upgradesDilithium = m_DilithiumUpgrades;
                 }
 
-                if (m_factionType == utility.factionType.Klingon) shipStructureRss = m_KlingonShipStructure;
-                else if (m_factionType == utility.factionType.Romulan) shipStructureRome = m_RomulanShipStructure;
-                else if (m_factionType == utility.factionType.Federation) shipStructureFed = m_FederationShipStructure;
+                if (m_factionType == utility.factionType.Klingon) shipStructureKlingon = m_KlingonShipStructure;
+                else if (m_factionType == utility.factionType.Romulan) shipStructureRomulan = m_RomulanShipStructure;
+                else if (m_factionType == utility.factionType.Federation) shipStructureFederation = m_FederationShipStructure;
 
-                return 1.0 + purePtOrDil + pureDilium + upgradesPtOrDil + upgradesDilium + shipStructureRss + shipStructureFed + shipStructureRome + m_ComponentEfficiencyEnhancer + m_OptimizedShipUpgrades;
+                return 1.0 + pureTritanium + pureDilithium + upgradesTritanium + upgradesDilithium + shipStructureKlingon + shipStructureFederation + shipStructureRomulan + m_ComponentEfficiencyEnhancer + m_OptimizedShipUpgrades;
             }
 
             public static void refreshOptimizations(bool bComponentEfficiencyEnhancer)
@@ -432,7 +432,7 @@ namespace GaltaLia
             /// </summary>
             protected override double optimization()
             {
-                double materialEfficiency = 0;
+                double materialEfficiencyCrystal = 0;
                 double materialEfficiencyGas = 0;
                 double materialEfficiencyOre = 0;
                 double materialEfficiencyKlingon = 0;
@@ -441,7 +441,7 @@ namespace GaltaLia
 
                 if (m_MaterialType == utility.materialType.Crystal)
                 {
-                    materialEfficiency = m_PureCrystal;
+                    materialEfficiencyCrystal = m_PureCrystal;
                     if (m_FactionType == utility.factionType.Klingon) materialEfficiencyKlingon = m_KlingonPureCrystal;
                 }
                 else if (m_MaterialType == utility.materialType.Gas)
@@ -456,7 +456,7 @@ namespace GaltaLia
                 }
 
 
-                return 1.0 + m_EfficientShipUpgrades + m_ShipComponentEfficiency + materialEfficiencyGas + materialEfficiency + materialEfficiencyOre +
+                return 1.0 + m_EfficientShipUpgrades + m_ShipComponentEfficiency + materialEfficiencyGas + materialEfficiencyCrystal + materialEfficiencyOre +
                        materialEfficiencyKlingon + materialEfficiencyFed + materialEfficiencyRomulan;
             }
 
@@ -593,9 +593,9 @@ namespace GaltaLia
         {
             foreach (json_ship ship in shipList)
             {
-                Ship t = new Ship(ship, costDatabase);
-                m_Database.Add(t);
-                m_ComponentDatabase.AddRange(t.getTierComponentList());
+                Ship newShip = new Ship(ship, costDatabase);
+                m_Database.Add(newShip);
+                m_ComponentDatabase.AddRange(newShip.getTierComponentList());
             }
         }
 
@@ -708,7 +708,7 @@ namespace GaltaLia
                 List<TierComponent> list = entry.getTierComponentList();
                 UserData_V1.TierComponentData[] tierCompDataArray = new UserData_V1.TierComponentData[list.Count];
 
-                int tierNum = 0;
+                int componentIndex = 0;
                 foreach (TierComponent tc in list)
                 {
                     UserData_V1.TierComponentData tierCompData = new UserData_V1.TierComponentData();
@@ -719,8 +719,8 @@ namespace GaltaLia
                     tierCompData.Hidden = tc.Hidden;
                     tierCompData.Selected = tc.Selected;
 
-                    tierCompDataArray[tierNum] = tierCompData;
-                    tierNum++;
+                    tierCompDataArray[componentIndex] = tierCompData;
+                    componentIndex++;
                 }
 
                 shipData.tierData = tierCompDataArray;
