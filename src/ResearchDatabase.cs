@@ -193,13 +193,13 @@ public class ResearchDatabase
         /// </summary>
         public override DatabaseEntry? getPredecessorEntry()
         {
-            DatabaseEntry? predecursorEntry = null;
+            DatabaseEntry? predecessorEntry = null;
             if (Level >= 1)
             {
 
-                predecursorEntry = DatabaseEntry.findUsingName(getName(), Level - 1);
+                predecessorEntry = DatabaseEntry.findUsingName(getName(), Level - 1);
             }
-            return predecursorEntry;
+            return predecessorEntry;
         }
 
         public string Category{
@@ -284,7 +284,7 @@ public class ResearchDatabase
 
     public void clearPlanningFlag()
     {
-        foreach (Entry entry in m_Database!)
+        foreach (Entry entry in m_Database)
             entry.clearPlanningFlag();
     }
 
@@ -414,7 +414,7 @@ public class ResearchDatabase
     {
         Entry? previousEntry = null;
 
-        foreach (Entry entry in m_Database!)
+        foreach (Entry entry in m_Database)
         {
             if ((previousEntry != null) && (previousEntry.getName() != entry.getName()))
                 previousEntry = null;
@@ -427,7 +427,7 @@ public class ResearchDatabase
 
     public void validateReady()
     {
-        foreach (Entry entry in m_Database!)
+        foreach (Entry entry in m_Database)
             entry.validateReady();
     }
 
@@ -473,7 +473,7 @@ public class ResearchDatabase
     private int maxCompleteResearch(int startIndex)
     {
         int idx;
-        string researchName = m_Database![startIndex].jsonResearch.research_name;
+        string researchName = m_Database[startIndex].jsonResearch.research_name;
 
         for (idx = startIndex; idx < m_Database.Count; idx++)
         {
@@ -630,12 +630,11 @@ public class ResearchDatabase
                 StreamReader reader = new StreamReader(fileName);
 
                 // skip header
-                string strA = reader.ReadLine();
+                reader.ReadLine();
 
                 while (!reader.EndOfStream)
                 {
-                    strA = reader.ReadLine();
-                    m_CategoryList.Add(strA);
+                    m_CategoryList.Add(reader.ReadLine());
                 }
 
                 reader.Close();
@@ -645,20 +644,19 @@ public class ResearchDatabase
 
         public static void writeToFile(StreamWriter writer, Entry entry)
         {
-            string strA = entry.jsonResearch.fileName;
-            strA += ",";
-            strA += entry.jsonResearch.location.tree;
-            strA += ",";
-            strA += entry.jsonResearch.research_name;
-            strA += ",";
-            strA += entry.Category;
-            writer.WriteLine(strA);
+            string line = entry.jsonResearch.fileName;
+            line += ",";
+            line += entry.jsonResearch.location.tree;
+            line += ",";
+            line += entry.jsonResearch.research_name;
+            line += ",";
+            line += entry.Category;
+            writer.WriteLine(line);
         }
 
         public static void writeHeader(StreamWriter writer)
         {
-            string strA = "fileName, tree, name, category";
-            writer.WriteLine(strA);
+            writer.WriteLine("fileName, tree, name, category");
         }
     }
 
@@ -781,14 +779,14 @@ public class ResearchDatabase
 
             m_Optimization_OptimizedResearch = ResearchDatabase.getBonus("Optimized Research");
 
-            int rdOptimizationLevel = BuildingDatabase.getMaxLevel("Astronautics Studio");
+            int studioLevel = BuildingDatabase.getMaxLevel("Astronautics Studio");
             
-            if (rdOptimizationLevel > 0)
+            if (studioLevel > 0)
             {
-                if (rdOptimizationLevel > departmentLevelsToPercentOptimization.Length)
-                    rdOptimizationLevel = departmentLevelsToPercentOptimization.Length;
+                if (studioLevel > departmentLevelsToPercentOptimization.Length)
+                    studioLevel = departmentLevelsToPercentOptimization.Length;
 
-                m_Optimization_AstronauticsStudio = ResearchDatabase.departmentLevelsToPercentOptimization[rdOptimizationLevel - 1] / 100;
+                m_Optimization_AstronauticsStudio = ResearchDatabase.departmentLevelsToPercentOptimization[studioLevel - 1] / 100;
             }
             else
             {
