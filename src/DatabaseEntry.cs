@@ -64,14 +64,14 @@ public abstract class DatabaseEntry
     /// </summary>
     public static DatabaseEntry? findUsingName(string name, int level)
     {
-        DatabaseEntry? researchEntry = ResearchDatabase.m_ResearchDatabase.findEntryUsingName(name, level);
+        DatabaseEntry? entry = ResearchDatabase.m_ResearchDatabase.findEntryUsingName(name, level);
 
-        if (researchEntry == null)
+        if (entry == null)
         {
-            researchEntry = BuildingDatabase.m_BuildingDatabase.findLevelUsingName(name, level);
+            entry = BuildingDatabase.m_BuildingDatabase.findLevelUsingName(name, level);
         }
 
-        return researchEntry;
+        return entry;
     }
     /// <summary>
     /// Returns entries in dependency order: every prerequisite is added before the entry that needs
@@ -133,12 +133,12 @@ public abstract class DatabaseEntry
 
         foreach (json_costs.json_requirements requirement in getRequirements())
         {
-            DatabaseEntry? researchEntry = findUsingName(requirement.name, requirement.level);
+            DatabaseEntry? requiredEntry = findUsingName(requirement.name, requirement.level);
 
             // Requirements naming no known research or building are dropped silently rather than
             // blocking the entry.
-            if (researchEntry != null)
-                m_RequirementList.Add(researchEntry);
+            if (requiredEntry != null)
+                m_RequirementList.Add(requiredEntry);
         }
     }
 
@@ -150,7 +150,7 @@ public abstract class DatabaseEntry
     {
         m_bReady = true;
 
-        // make sure predecursor is completed
+        // make sure predecessor is completed
         if ((m_Requirements_PredecessorEntry != null) && !m_Requirements_PredecessorEntry.Completed)
         {
             m_bReady = false;
@@ -159,7 +159,7 @@ public abstract class DatabaseEntry
 
         if (m_RequirementList != null)
         {
-            foreach (DatabaseEntry entry in m_RequirementList!)
+            foreach (DatabaseEntry entry in m_RequirementList)
             {
                 if (!entry.Completed)
                 {
