@@ -635,7 +635,6 @@ namespace GaltaLia
             public BuildingTimeCell(ulong baseCost) : base(baseCost)
             { }
 
-#pragma warning disable CS0169
             protected override double optimization()
             {
                 // The multiplier is 1 plus the sum of every bonus. For example, research bonuses
@@ -643,7 +642,6 @@ namespace GaltaLia
                 // stay at 0 until refreshOptimizations is called.
                 return (1.0 + m_Optimization_PrimeBuild + m_Optimization_ConstructionSpeed + m_Optimization_EffectiveConstruction + m_Optimization_APEX_ConstructionSpeed + m_Optimization_ConstructionSpeedZoneService + m_Optimization_Exocomp);
             }
-#pragma warning restore CS0169
 
             //
             // BUILDING CONSTRUCTION OPTIMIZATIONS
@@ -688,14 +686,12 @@ namespace GaltaLia
             public ResourceCell(ulong baseCost) : base(baseCost)
             { }
 
-#pragma warning disable CS0169
             protected override double optimization()
             {
                 // For example, research bonuses adding up to 0.2 with the zone active give 1 + 0.2
                 // + 0.4 = 1.6.
                 return (1.0 + m_Optimization_BuildingEfficiency + m_Optimization_OptimizedConstruction + m_Optimization_ConstructionEfficencyZoneService);
             }
-#pragma warning restore CS0169
 
             //
             // BUILDING CONSTRUCTION COST OPTIMIZATIONS
@@ -751,14 +747,12 @@ namespace GaltaLia
             public GasMaterialCell(ulong baseCost) : base(baseCost)
             { }
 
-#pragma warning disable CS0169
             protected override double optimization()
             {
                 // The gas-specific bonus and the shared material bonus are added together. For
                 // example, 0.1 and 0.15 give 1.25.
                 return (1.0 + m_Optimization_GasBuildingEfficiency + m_Optimization_EfficientConstruction);
             }
-#pragma warning restore CS0169
 
             private static double m_Optimization_GasBuildingEfficiency;
 
@@ -777,12 +771,10 @@ namespace GaltaLia
             public CrystalMaterialCell(ulong baseCost) : base(baseCost)
             { }
 
-#pragma warning disable CS0169
             protected override double optimization()
             {
                 return (1.0 + m_Optimization_CrystalBuildingEfficiency + m_Optimization_EfficientConstruction);
             }
-#pragma warning restore CS0169
 
             private static double m_Optimization_CrystalBuildingEfficiency;
 
@@ -801,12 +793,10 @@ namespace GaltaLia
             public OreMaterialCell(ulong baseCost) : base(baseCost)
             { }
 
-#pragma warning disable CS0169
             protected override double optimization()
             {
                 return (1.0 + m_Optimization_OreBuildingEfficiency + m_Optimization_EfficientConstruction);
             }
-#pragma warning restore CS0169
 
             private static double m_Optimization_OreBuildingEfficiency;
 
