@@ -121,8 +121,8 @@ namespace GaltaLia
             //
 
             m_SummaryCostSelection.Items.Clear();
-            m_SummaryCostSelection.Items.AddRange(m_DisplayCostSelection.ToArray());
-            m_SummaryCostSelection.SelectedIndex = 0;
+            m_SummaryCostSelection.Items.AddRange(m_DisplayCostSelection);
+            m_SummaryCostSelection.SelectedIndex = (int)eDisplayCostSelection.eViewable;
 
             //
             // General initialize items
