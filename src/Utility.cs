@@ -289,69 +289,69 @@ namespace GaltaLia
 
         static public shipPart getShipPart(json_costs.json_other other)
         {
-            utility.shipPart ttype;
+            utility.shipPart part;
             // Matching is case-insensitive substring matching, checked in this order, so the first
             // keyword found wins. A type naming both "survey" and "explorer" maps to Survey. Every
             // type not matched by an earlier keyword, including the listed specialty names, maps
             // to Unoptimized.
-            string ntype = other.type.ToLower();
-            if (ntype.Contains("survey"))
+            string lowerType = other.type.ToLower();
+            if (lowerType.Contains("survey"))
             {
-                ttype = utility.shipPart.Survey;
+                part = utility.shipPart.Survey;
             }
-            else if (ntype.Contains("battleship"))
+            else if (lowerType.Contains("battleship"))
             {
-                ttype = utility.shipPart.Battleship;
+                part = utility.shipPart.Battleship;
             }
-            else if (ntype.Contains("explorer"))
+            else if (lowerType.Contains("explorer"))
             {
-                ttype = utility.shipPart.Explorer;
+                part = utility.shipPart.Explorer;
             }
-            else if (ntype.Contains("interceptor"))
+            else if (lowerType.Contains("interceptor"))
             {
-                ttype = utility.shipPart.Interceptor;
+                part = utility.shipPart.Interceptor;
             }
-            else if (ntype.Contains("uranium"))
+            else if (lowerType.Contains("uranium"))
             {
-                ttype = utility.shipPart.Uranium;
+                part = utility.shipPart.Uranium;
             }
-            else if (ntype.Contains("plutonium"))
+            else if (lowerType.Contains("plutonium"))
             {
-                ttype = utility.shipPart.Plutonium;
+                part = utility.shipPart.Plutonium;
             }
-            else if (ntype.Contains("nanoprobe"))
+            else if (lowerType.Contains("nanoprobe"))
             {
-                ttype = utility.shipPart.Unoptimized;
+                part = utility.shipPart.Unoptimized;
             }
-            else if (ntype.Contains("frequency"))
+            else if (lowerType.Contains("frequency"))
             {
-                ttype = utility.shipPart.Unoptimized;
+                part = utility.shipPart.Unoptimized;
             }
-            else if (ntype.Contains("franklin"))
+            else if (lowerType.Contains("franklin"))
             {
-                ttype = utility.shipPart.Unoptimized;
+                part = utility.shipPart.Unoptimized;
             }
-            else if (ntype.Contains("spore"))
+            else if (lowerType.Contains("spore"))
             {
-                ttype = utility.shipPart.Unoptimized;
+                part = utility.shipPart.Unoptimized;
             }
-            else if (ntype.Contains("iso"))
+            else if (lowerType.Contains("iso"))
             {
-                ttype = utility.shipPart.Unoptimized;
+                part = utility.shipPart.Unoptimized;
             }
-            else if (ntype.Contains("d'vor"))
+            else if (lowerType.Contains("d'vor"))
             {
-                ttype = utility.shipPart.Unoptimized;
+                part = utility.shipPart.Unoptimized;
             }
-            else if (ntype.Contains("memorial"))
+            else if (lowerType.Contains("memorial"))
             {
-                ttype = utility.shipPart.Unoptimized;
+                part = utility.shipPart.Unoptimized;
             }
             else
             {
-                ttype = utility.shipPart.Unoptimized;
+                part = utility.shipPart.Unoptimized;
             }
-            return ttype;
+            return part;
         }
     }
 }
